@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+
+namespace SDDCHub
+	{
+		public partial class vspherenet
+		{
+			public void prepare_permissions()
+			{				
+
+				// Rebuilt on every call, so rows and headers never accumulate across runs.
+				permissions_data = new Dictionary<object, object>();
+				permissions_headers = new List<string>();
+
+				permissions_headers.Add("principal");
+				permissions_headers.Add("Entity");
+
+				int role_count = 0;
+				
+				foreach (var r in vslib.Roles_Permissions)
+				{
+					Dictionary<object, object> role = new Dictionary<object, object>();
+					role.Add("Entity", r.Value[0]);
+					if (r.Value[1] != null)
+					{
+						foreach (var entry in r.Value[1].GetType().GetProperties())
+						{
+							if (!permissions_headers.Contains(entry.Name))
+							{
+								permissions_headers.Add(entry.Name);
+							}
+							// A property named "Entity" on the detail object would collide with
+							// the key added above and make Add throw.
+							role.Add(entry.Name, entry.GetValue(r.Value[1], null));
+						}
+					}
+					// Rows are keyed 0, 1, 2… in enumeration order.
+					permissions_data.Add(role_count, role);
+					role_count++;
+				}
+			}
+		}
+	}
