@@ -93,7 +93,6 @@ namespace SDDCHub  {
             // server's plain SOAP responses.
             transportElement.EnableUnsecuredResponse = true;
             transportElement.IncludeTimestamp = true;
-            transportElement.AllowInsecureTransport = true;
             TextMessageEncodingBindingElement encodingElement = new TextMessageEncodingBindingElement();
             // The endpoint is addressed with SOAP 1.1 messages.
             encodingElement.MessageVersion = MessageVersion.Soap11;

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Win32;
-using System.Windows.Controls;
-using Vim25Api;
 
 namespace SDDCHub
 {
-    public  class vspherenet
+    public partial class vspherenet
     {
         public List<string> process_headers(Dictionary<object, object> input)
         {

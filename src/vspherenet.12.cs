@@ -6,19 +6,11 @@ using System.Net;
 using System.ServiceModel;
 using System.Security.Cryptography.X509Certificates;
 
-using Syncfusion.UI.Xaml.Grid;
 
-using SDDCHubUtility;
 using ClosedXML.Excel;
-using Syncfusion.UI.Xaml.TreeGrid;
 using System.Security.AccessControl;
-using static SDDCHub.GridUtils;
-using static Xceed.Wpf.Toolkit.Calculator;
-using System.Windows.Media.Animation;
 using static System.Net.WebRequestMethods;
-using Xceed.Wpf.Toolkit;
 using System.CodeDom;
-using System.Windows.Media.TextFormatting;
 
 namespace SDDCHub
 {
@@ -42,6 +34,7 @@ namespace SDDCHub
         /// </summary>
         Dictionary<object, object> license_details_data = new Dictionary<object, object>();
         Dictionary<object, object> vpx_settings_data = new Dictionary<object, object>();
+        List<string> vpx_settings_data_headers = new List<string>();
 
         /// <summary>
         /// Sessions, events and alarms each keep their own header list because their columns differ
@@ -176,6 +169,10 @@ namespace SDDCHub
         List<string> vms_feature_req_headers = new List<string>();
 
         // Export Data
+        /// <summary>
+        /// Names the exported JSON file and workbook; the start sets it before exporting.
+        /// </summary>
+        public string filename;
         private Dictionary<object, object> data_to_export = new Dictionary<object, object>();
         /// <summary>
         /// A single workbook lives for the whole life of this instance, so repeated exports go into

@@ -1,15 +1,8 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Win32;
-using System.Management.Automation;
-using System.Management.Automation.Runspaces;
-using System.Windows.Automation.Peers;
-using Syncfusion.UI.Xaml.Grid;
-using VMware.Vim;
-using Syncfusion.SfSkinManager;
 	
 namespace SDDCHub
 {

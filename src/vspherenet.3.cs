@@ -5,10 +5,6 @@ using System.Linq;
 using System.Windows;
 using System.Net.Sockets;
 using System.Reflection;
-using VimService65;
-using Xceed.Wpf.Toolkit;
-using System.Windows.Controls;
-using Syncfusion.Windows.Tools.Controls;
 using System.Xml.Serialization;
 using System.Data;
 
@@ -34,7 +30,7 @@ namespace SDDCHub
             // all extensions, so event rows are numbered globally, not per extension.
             int pos = 0;
             int pos2 = 0;
-            foreach (var extension in vslib.Extensions_List)
+            foreach (KeyValuePair<object, dynamic> extension in vslib.Extensions_List)
             {
                 // Null entries are skipped without using up a row number.
                 if (extension.Value != null)

@@ -19,7 +19,7 @@ namespace SDDCHub
 
 				int role_count = 0;
 				
-				foreach (var r in vslib.Roles_Permissions)
+				foreach (KeyValuePair<object, dynamic> r in vslib.Roles_Permissions)
 				{
 					Dictionary<object, object> role = new Dictionary<object, object>();
 					role.Add("Entity", r.Value[0]);

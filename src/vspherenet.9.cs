@@ -221,7 +221,7 @@ namespace SDDCHub
             }
             rowstartdata = 2;
             colstartdata = 1;
-            foreach (var row in license_details_data)
+            foreach (KeyValuePair<object, dynamic> row in license_details_data)
             {
                 colstartdata = 1;
                 foreach (string item in lic_headers)

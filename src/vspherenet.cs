@@ -1,4 +1,3 @@
-using SDDCHub.VsApi;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,11 +7,9 @@ using System.Web.UI.WebControls;
 
 namespace SDDCHub
 {
-    public class vspherenet
+    public partial class vspherenet
     {
         vslib vslib;
-        Dictionary<object, object> sessions_data;
-        List<string> sessions_headers;
 
 
         /// <summary>

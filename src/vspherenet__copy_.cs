@@ -3,10 +3,8 @@ using System.Linq;
 using System.Windows;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using System.Data.SQLite;
 using System.ServiceModel;
 using System.Reflection;
-using HtmlAgilityPack;
 
 
 namespace SDDCHub

@@ -1,0 +1,6 @@
+namespace SDDCHub
+{
+    public class ViewModel
+    {
+    }
+}
