@@ -46,7 +46,7 @@ namespace SDDCHub
                             {
                                 roles_headers.Add(attrProperties.Name);
                             }
-                            else if(attrProperties.Name == "privilege")
+                            if(attrProperties.Name == "privilege")
                             {
                                 // Privileges become one text cell, for example "System.Anonymous,
                                 // System.Read".

@@ -72,9 +72,9 @@ namespace SDDCHub
 						{
 							foreach (dynamic p in item.val.defaultPortConfig.GetType().GetProperties())
 							{
-								if (!networks_pg_headers.Contains(p.Name))
+								if (!networks_pg_headers.Contains("Port config (" + p.Name + ")"))
 								{
-									networks_pg_headers.Add(p.Name);
+									networks_pg_headers.Add("Port config (" + p.Name + ")");
 								}
 								pg_.Add("Port config (" + p.Name + ")", p.GetValue(item.val.defaultPortConfig, null));
 							}

@@ -45,14 +45,22 @@ public class vcenter_fixture : IDisposable
     }
 
     /// <summary>
-    /// Connects and logs in as the start does, after emptying vslib's static lists.
+    /// Empties vslib's static lists, which its exports only add to.
     /// </summary>
-    public void login()
+    public static void clear_lists()
     {
         foreach (FieldInfo list in typeof(vslib).GetFields(BindingFlags.Public | BindingFlags.Static))
         {
             if (list.GetValue(null) is Dictionary<object, object> entries) entries.Clear();
         }
+    }
+
+    /// <summary>
+    /// Connects and logs in as the start does, after emptying vslib's static lists.
+    /// </summary>
+    public void login()
+    {
+        clear_lists();
         app_data.username = username;
         app_data.password = password;
         Assert.True(vslib.validate_platform());
