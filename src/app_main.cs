@@ -35,6 +35,21 @@ namespace SDDCHub
                 return 1;
             }
 
+            collect();
+
+            app_data.vspherenet.filename = "SDDCHub_" + app_data.hostname.Replace(':', '_');
+            app_data.vspherenet.export_json();
+            app_data.vspherenet.savejsonfile();
+            app_data.vspherenet.export_excel();
+            app_data.vspherenet.saveexcelfile();
+            return 0;
+        }
+
+        /// <summary>
+        /// Runs every export of vslib, after a successful login.
+        /// </summary>
+        internal static void collect()
+        {
             vslib.ExportInfo();
             vslib.ExportCluster();
             vslib.ExportDatastore();
@@ -49,13 +64,6 @@ namespace SDDCHub
             vslib.ExportAlarms();
             vslib.ExportNetworks();
             vslib.ExportEvents();
-
-            app_data.vspherenet.filename = "SDDCHub_" + app_data.hostname.Replace(':', '_');
-            app_data.vspherenet.export_json();
-            app_data.vspherenet.savejsonfile();
-            app_data.vspherenet.export_excel();
-            app_data.vspherenet.saveexcelfile();
-            return 0;
         }
     }
 }

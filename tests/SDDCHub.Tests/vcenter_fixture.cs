@@ -73,20 +73,7 @@ public class vcenter_fixture : IDisposable
     public void collect()
     {
         login();
-        vslib.ExportInfo();
-        vslib.ExportCluster();
-        vslib.ExportDatastore();
-        vslib.ExportHosts();
-        vslib.ExportVMs();
-        vslib.ExportResourcePools();
-        vslib.ExportExtensions();
-        vslib.ExportAuth();
-        vslib.ExportLicenses();
-        vslib.ExportSessions();
-        vslib.ExportSettings();
-        vslib.ExportAlarms();
-        vslib.ExportNetworks();
-        vslib.ExportEvents();
+        app_main.collect();
     }
 
     public void Dispose()
