@@ -8,7 +8,9 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 if [ ! -f localhost.pem ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=localhost" \
+  # Mono's store files a certificate under its subject's hash: a subject of its own keeps a new
+  # certificate from taking the place of an older one that cert-sync then removes.
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=localhost/OU=SDDCHub vCenter stand-in $(date +%s%N)" \
     -addext "subjectAltName=DNS:localhost,IP:127.0.0.1" -keyout localhost-key.pem -out localhost.pem 2>/dev/null
 fi
 cert-sync --quiet --user localhost.pem
