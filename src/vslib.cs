@@ -146,7 +146,8 @@ namespace SDDCHub  {
                             path = "childEntity",
                             skip = false,
                             selectSet = new SelectionSpec[]
-                            { new TraversalSpec
+                            { new SelectionSpec {name = "traverseSpec"},
+                                new TraversalSpec
                                 {
                                     type = "ComputeResource",
                                     path = "host",
@@ -495,7 +496,7 @@ namespace SDDCHub  {
                 #region View Spec Initiator
                 var objSpec = new ObjectSpec {
                     obj = RootObject,
-                    skip = true,
+                    skip = RootObject == ServiceContent.rootFolder,
                     selectSet = new SelectionSpec[]
                     {new TraversalSpec
                         {
@@ -570,11 +571,9 @@ namespace SDDCHub  {
 
 
                 ManagedObjectReference[] _rp = null;
-                // Reads one response straight from the collector rather than through
-                // ExportProperties, so no continuation token is followed here.
-                RetrievePropertiesExResponse myData = VimPortType.RetrievePropertiesEx(new RetrievePropertiesExRequest(ServiceContent.propertyCollector, new[] { filtSpec }, new RetrieveOptions()));
+                ObjectContent[] myData = ExportProperties(new[] { filtSpec });
                
-                foreach (ObjectContent item_orc in myData.returnval.objects) {
+                foreach (ObjectContent item_orc in myData) {
                     // Keyed by managed-object ID. If a pool is met a second time, Add throws and
                     // the catch of the current level ends that level.
                     ResourcePools_List.Add(item_orc.obj.Value, item_orc.propSet.ToArray());
@@ -693,7 +692,26 @@ namespace SDDCHub  {
                             selectSet = new SelectionSpec[]
                             {
                                 new SelectionSpec {name = "traversalSpec"},
-
+                                new TraversalSpec
+                                {
+                                    type = "Datacenter",
+                                    path = "hostFolder",
+                                    skip = false,
+                                    selectSet = new SelectionSpec[] { new SelectionSpec {name = "traversalSpec"} }
+                                },
+                                new TraversalSpec
+                                {
+                                    type = "Datacenter",
+                                    path = "vmFolder",
+                                    skip = false,
+                                    selectSet = new SelectionSpec[] { new SelectionSpec {name = "traversalSpec"} }
+                                },
+                                new TraversalSpec
+                                {
+                                    type = "ComputeResource",
+                                    path = "host",
+                                    skip = false
+                                }
                             }
                         }
                     }
@@ -711,13 +729,11 @@ namespace SDDCHub  {
                     objectSet = new ObjectSpec[] { objSpec_p },
                     propSet = new PropertySpec[] { propSpec_p }
                 };
-                // Read as a single response, with no continuation token followed.
-                RetrievePropertiesExResponse objects = VimPortType.RetrievePropertiesEx(
-                    new RetrievePropertiesExRequest(ServiceContent.propertyCollector, new PropertyFilterSpec[] { filtSpec_p }, new RetrieveOptions()));
+                ObjectContent[] objects = ExportProperties(new PropertyFilterSpec[] { filtSpec_p });
                 // The counter restarts because permissions go into their own dictionary with their
                 // own index.
                 count = 0;
-                foreach (ObjectContent item in objects.returnval.objects) {
+                foreach (ObjectContent item in objects) {
                     // Stays null when the server sends no "name" for the object.
                     string objname = null;
                     foreach (var item1 in item.propSet) {
@@ -1091,7 +1107,7 @@ namespace SDDCHub  {
                     var request = new ReadNextEventsRequest() { _this = collectorRef, maxCount = 100 };
                     ReadNextEventsResponse response = VimPortType.ReadNextEvents(request);
                     // An empty page means the collector has nothing more, and the loop ends.
-                    if ( response != null && response.returnval.Length > 0) {
+                    if ( response != null && response.returnval != null && response.returnval.Length > 0) {
                         foreach (Event item in response.returnval) {
                             Events_List.Add(count, item);
                             count++;
@@ -1103,6 +1119,7 @@ namespace SDDCHub  {
                     // 10000 by up to 99. For example, 9950 plus a full page ends at 10050.
                     if ( count >= 10000) { fetchResults = false; }
                 }
+                VimPortType.DestroyCollector(collectorRef);
             } catch ( Exception ex) {
                 Console.WriteLine(ex.Message);
             }

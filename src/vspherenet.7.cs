@@ -167,6 +167,10 @@ namespace SDDCHub
                     if(temp.name == "vm")
                     {
                         // vm
+                        if(datastore_headers.Contains("# of VMs")==false)
+                        {
+                            datastore_headers.Add("# of VMs");
+                        }
                         add.Add("# of VMs", temp.val.Length);
                     }
                     if(temp.name == "capability")

@@ -63,6 +63,7 @@ class Inventory
                     "RetrieveEntityPermissions" => Permissions(operation),
                     "CreateCollectorForEvents" => CreateCollector(),
                     "ReadNextEvents" => ReadNextEvents(operation),
+                    "DestroyCollector" => DestroyCollector(operation),
                     _ => throw new VimFault("NotImplemented", name + " is not implemented."),
                 };
                 return (200, Envelope(new XElement(Vim + (name + "Response"), returnval)));
@@ -236,6 +237,12 @@ class Inventory
         var next = events.Skip(position).Take(int.Parse(Text(operation, "maxCount")!)).ToList();
         collectors[id] = position + next.Count;
         return next.Select(e => Returnval(e.Attributes().Cast<XObject>().Concat(e.Nodes())));
+    }
+
+    IEnumerable<XElement> DestroyCollector(XElement operation)
+    {
+        collectors.Remove(Text(operation, "_this")!);
+        return Enumerable.Empty<XElement>();
     }
 }
 

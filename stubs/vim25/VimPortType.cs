@@ -1,5 +1,5 @@
 // Stand-in for the vSphere web-services client contract (vmware.vim25), which no package registry
-// serves: the seven operations vslib calls, in the urn:vim25 SOAP 1.1 document/literal wire form.
+// serves: the eight operations vslib calls, in the urn:vim25 SOAP 1.1 document/literal wire form.
 using System.ServiceModel;
 using System.Xml.Serialization;
 
@@ -33,6 +33,9 @@ namespace vmware.vim25
 
         [OperationContract(Action = "urn:vim25/8.0", ReplyAction = "*")]
         ReadNextEventsResponse ReadNextEvents(ReadNextEventsRequest request);
+
+        [OperationContract(Action = "urn:vim25/8.0", ReplyAction = "*")]
+        void DestroyCollector(ManagedObjectReference _this);
     }
 
     [MessageContract(WrapperName = "RetrievePropertiesEx", WrapperNamespace = "urn:vim25", IsWrapped = true)]

@@ -70,7 +70,7 @@ public class export_tests
             ("DVS <> hosts", "Host Name", "esx01.lab.local"), ("dPG", "Switch name", "DSwitch-Lab"), ("dPG", "blockOverrideAllowed", "True"),
             ("Portgroups", "Host Name", "esx01.lab.local"), ("HBA", "device", "vmhba0"), ("Hosts Config", "Item", "product"),
             ("Hosts PCI devices", "vendorName", "Intel Corporation"), ("Hosts Passthrough", "Host Name", "esx01.lab.local"),
-            ("Hosts IO Filter", "name", "spm"), ("Datastore", "VMFS version", "6.82"), ("Datastore <> Hosts", "Host Name", "esx01.lab.local"),
+            ("Hosts IO Filter", "name", "spm"), ("Datastore", "VMFS version", "6.82"), ("Datastore", "# of VMs", "2"), ("Datastore <> Hosts", "Host Name", "esx01.lab.local"),
             ("Settings", "label", "vCenter Server name"), ("Sessions", "userName", vcenter_fixture.username), ("Events", "key", "9001"),
             ("Alarms", "name", "vSphere HA host status"), ("Extensions", "label", "Storage Monitoring Service"),
             ("Extensions events", "Extensions", "com.vmware.vim.sms"), ("Permissions", "Entity", "Datacenters") })
@@ -124,7 +124,7 @@ public class export_tests
             "Permissions" }, data.Properties().Select(p => p.Name));
         Assert.Equal("8.0.2.0", (string)data["Connection"]["API version"]);
         Assert.Equal("Cluster-A", (string)data["Clusters"]["domain-c7"].Single(p => (string)p["name"] == "name")["val"]);
-        Assert.Equal(new[] { "resgroup-8" }, ((JObject)data["Resource Pools"]).Properties().Select(p => p.Name));
+        Assert.Equal(new[] { "resgroup-8", "resgroup-20" }, ((JObject)data["Resource Pools"]).Properties().Select(p => p.Name));
         Assert.Equal(new[] { "host-12", "host-13" }, ((JObject)data["Hosts"]).Properties().Select(p => p.Name));
         Assert.Equal(2, ((JObject)data["Datastore"]).Count);
         Assert.Equal("dvs-40", ((JObject)data["Distributed switches"]).Properties().Single().Name);

@@ -37,6 +37,7 @@ public class vslib_tests
         vcenter.collect();
 
         Assert.Equal("8.0.2.0", vslib.About_List["apiVersion"]);
+        // The cluster sits in a folder inside the datacenter's host folder.
         Assert.Equal(new[] { "domain-c7" }, keys(vslib.ClusterInventovy_List));
         Assert.Equal(new[] { "datastore-10", "datastore-11" }, keys(vslib.DataStore_List));
         Assert.Equal(new[] { "host-12", "host-13" }, keys(vslib.HostInventovy_List));
@@ -45,8 +46,8 @@ public class vslib_tests
         DynamicProperty[] web01 = (DynamicProperty[])vslib.VmInventovy_List["vm-30"];
         Assert.Equal("web01", web01.Single(p => p.name == "name").val);
         Assert.IsType<VirtualHardware>(web01.Single(p => p.name == "config.hardware").val);
-        // The nested pool is asked for with skip set and only the Folder traversal: nothing comes.
-        Assert.Equal(new[] { "resgroup-8" }, keys(vslib.ResourcePools_List));
+        // The nested pool comes from the call for its parent's child.
+        Assert.Equal(new[] { "resgroup-8", "resgroup-20" }, keys(vslib.ResourcePools_List));
         Assert.Equal(new[] { "network-15" }, keys(vslib.Network_List));
         Assert.Equal(new[] { "dvs-40" }, keys(vslib.DVS_List));
         Assert.Equal(new[] { "dvportgroup-41", "dvportgroup-42" }, keys(vslib.DVS_PG_List));
@@ -59,9 +60,13 @@ public class vslib_tests
 
         Assert.Equal(new[] { "com.vmware.vim.sms", "com.vmware.vcenter.wcp" }, keys(vslib.Extensions_List));
         Assert.Equal(new[] { "Admin", "LabOperator" }, vslib.Roles_RolesList.Values.Select(r => ((AuthorizationRole)r).name));
+        string[] permissions = vslib.Roles_Permissions.Values
+            .Select(p => ((System.Collections.Generic.List<object>)p)[0] + ":" + ((Permission)((System.Collections.Generic.List<object>)p)[1]).principal).ToArray();
         // The datacenter's permission comes with the root folder's, which it inherits.
-        Assert.Equal(new[] { "Datacenters:VSPHERE.LOCAL\\Administrators", "DC-Lab:LAB\\ops", "DC-Lab:VSPHERE.LOCAL\\Administrators" },
-            vslib.Roles_Permissions.Values.Select(p => ((System.Collections.Generic.List<object>)p)[0] + ":" + ((Permission)((System.Collections.Generic.List<object>)p)[1]).principal));
+        Assert.Equal(new[] { "Datacenters:VSPHERE.LOCAL\\Administrators", "DC-Lab:LAB\\ops", "DC-Lab:VSPHERE.LOCAL\\Administrators" }, permissions.Take(3));
+        // Hosts and VMs inside the datacenter have their own, up to the last VM on the last page.
+        Assert.Contains("esx01.lab.local:LAB\\esx-admins", permissions);
+        Assert.Contains("app01:LAB\\app-team", permissions);
         Assert.Equal(1032, vslib.License_Evaluation["expirationHours"]);
         Assert.Equal(new[] { "AAAAA-BBBBB-CCCCC-DDDDD-EEEEE", "FFFFF-GGGGG-HHHHH-JJJJJ-KKKKK" }, keys(vslib.License_Licenses));
         Assert.Equal(3, vslib.VPXSettings_Settings.Count);
