@@ -202,7 +202,7 @@ namespace SDDCHub  {
                 foreach (ObjectContent Cluster in raw_clusters_data) {
                     // Keyed by managed-object ID, which is unique per server, so a single run does
                     // not collide.
-                    ClusterInventovy_List.Add(Cluster.obj.Value, Cluster.propSet);
+                    ClusterInventory_List.Add(Cluster.obj.Value, Cluster.propSet);
                 }
 
 
@@ -211,7 +211,7 @@ namespace SDDCHub  {
                 Console.WriteLine(ex.Message);
             }
         }
-        public static Dictionary<object, object> ClusterInventovy_List = new Dictionary<object, object>();
+        public static Dictionary<object, object> ClusterInventory_List = new Dictionary<object, object>();
         public static void ExportDatastore() {
             try {
 
@@ -273,7 +273,7 @@ namespace SDDCHub  {
                 Console.WriteLine(ex.Message);
             }
         }
-        public static Dictionary<object, object> HostInventovy_List = new Dictionary<object, object>();
+        public static Dictionary<object, object> HostInventory_List = new Dictionary<object, object>();
         public static void ExportHosts() {
             try {
 
@@ -334,7 +334,7 @@ namespace SDDCHub  {
                 };
                 // Every listed path, including dotted ones such as "config.firewall", arrives as
                 // its own DynamicProperty named by that exact string. Readers of
-                // HostInventovy_List must look each one up by the full path.
+                // HostInventory_List must look each one up by the full path.
                 var propSpec = new PropertySpec {
                     type = "HostSystem",
                     all = false,
@@ -358,7 +358,7 @@ namespace SDDCHub  {
                 };
                 var raw_host_data = ExportProperties(new[] { filtSpec });
                 foreach (ObjectContent Host in raw_host_data) {
-                    HostInventovy_List.Add(Host.obj.Value, Host.propSet);
+                    HostInventory_List.Add(Host.obj.Value, Host.propSet);
                 }
 
 
@@ -368,7 +368,7 @@ namespace SDDCHub  {
                 Console.WriteLine(ex.Message);
             }
         }
-        public static Dictionary<object, object> VmInventovy_List = new Dictionary<object, object>();
+        public static Dictionary<object, object> VmInventory_List = new Dictionary<object, object>();
         public static void ExportVMs() {
             try {
 
@@ -472,7 +472,7 @@ namespace SDDCHub  {
                 };
                 var raw_vms_data = ExportProperties(new[] { filtSpec });
                 foreach (ObjectContent vm in raw_vms_data) {
-                    VmInventovy_List.Add(vm.obj.Value, vm.propSet);
+                    VmInventory_List.Add(vm.obj.Value, vm.propSet);
                 }
 
 

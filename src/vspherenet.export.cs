@@ -22,10 +22,10 @@ namespace SDDCHub
             data_to_export.Add("Connection", info_data);
             // Clusters, alarms and extensions are omitted when empty, while hosts, VMs, sessions
             // and the like are always written, even as empty arrays.
-            if (vslib.ClusterInventovy_List.Count > 0)
-            { data_to_export.Add("Clusters", vslib.ClusterInventovy_List); }
+            if (vslib.ClusterInventory_List.Count > 0)
+            { data_to_export.Add("Clusters", vslib.ClusterInventory_List); }
             data_to_export.Add("Resource Pools", vslib.ResourcePools_List);
-            data_to_export.Add("Hosts", vslib.HostInventovy_List);
+            data_to_export.Add("Hosts", vslib.HostInventory_List);
             data_to_export.Add("Datastore", vslib.DataStore_List);
             // Port groups are only exported alongside distributed switches, so port groups are
             // left out whenever the switch list is empty.
@@ -34,7 +34,7 @@ namespace SDDCHub
                 data_to_export.Add("Distributed switches", vslib.DVS_List);
                 data_to_export.Add("Port groups", vslib.DVS_PG_List);
             }
-            data_to_export.Add("VirtualMachines", vslib.VmInventovy_List);
+            data_to_export.Add("VirtualMachines", vslib.VmInventory_List);
             data_to_export.Add("Evaluation Licenses", vslib.License_Evaluation);
 
             // The same prepare step runs for the spreadsheet export, so both formats carry the

@@ -6,7 +6,7 @@ namespace SDDCHub
     public partial class vspherenet
     {
         /// <summary>
-        /// Rebuilds hosts_id_map and every host table from HostInventovy_List, whose properties
+        /// Rebuilds hosts_id_map and every host table from HostInventory_List, whose properties
         /// arrive under their full path names ("summary.quickStats", "config.network"). hosts_data
         /// has a row per host; each item table has a row per item with its host's id under
         /// "Host Name", which build_excel_tab turns into the host's name through hosts_id_map.
@@ -40,7 +40,7 @@ namespace SDDCHub
             hosts_vnic_headers = new List<string>();
             hosts_hba_data = new Dictionary<object, object>();
             hosts_hba_headers = new List<string>();
-            foreach (KeyValuePair<object, dynamic> host in vslib.HostInventovy_List)
+            foreach (KeyValuePair<object, dynamic> host in vslib.HostInventory_List)
             {
                 Dictionary<object, object> row = new Dictionary<object, object>();
                 row.Add("Id", host.Key);

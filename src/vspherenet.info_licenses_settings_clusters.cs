@@ -97,7 +97,7 @@ namespace SDDCHub
             clusters_headers.Add("name");
             clusters_headers.Add("id");
             clusters_headers.Add("configStatus");
-            foreach (KeyValuePair<object, dynamic> cluster in vslib.ClusterInventovy_List)
+            foreach (KeyValuePair<object, dynamic> cluster in vslib.ClusterInventory_List)
             {
                 Dictionary<object, object> row = new Dictionary<object, object>();
                 row.Add("id", cluster.Key);

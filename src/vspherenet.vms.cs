@@ -6,7 +6,7 @@ namespace SDDCHub
     public partial class vspherenet
     {
         /// <summary>
-        /// Rebuilds vms_id_map and every VM table from VmInventovy_List. vms_data has a row per
+        /// Rebuilds vms_id_map and every VM table from VmInventory_List. vms_data has a row per
         /// VM; each item table has a row per item with its VM's id under "VM Name", which
         /// build_excel_tab turns into the VM's name through vms_id_map.
         /// </summary>
@@ -31,7 +31,7 @@ namespace SDDCHub
             vms_network_headers = new List<string>();
             vms_feature_req_data = new Dictionary<object, object>();
             vms_feature_req_headers = new List<string>();
-            foreach (KeyValuePair<object, dynamic> vm in vslib.VmInventovy_List)
+            foreach (KeyValuePair<object, dynamic> vm in vslib.VmInventory_List)
             {
                 Dictionary<object, object> row = new Dictionary<object, object>();
                 row.Add("Id", vm.Key);

@@ -38,12 +38,12 @@ public class vslib_tests
 
         Assert.Equal("8.0.2.0", vslib.About_List["apiVersion"]);
         // The cluster sits in a folder inside the datacenter's host folder.
-        Assert.Equal(new[] { "domain-c7" }, keys(vslib.ClusterInventovy_List));
+        Assert.Equal(new[] { "domain-c7" }, keys(vslib.ClusterInventory_List));
         Assert.Equal(new[] { "datastore-10", "datastore-11" }, keys(vslib.DataStore_List));
-        Assert.Equal(new[] { "host-12", "host-13" }, keys(vslib.HostInventovy_List));
+        Assert.Equal(new[] { "host-12", "host-13" }, keys(vslib.HostInventory_List));
         // Three VMs come in two pages of two: the second through ContinueRetrievePropertiesEx.
-        Assert.Equal(new[] { "vm-30", "vm-31", "vm-32" }, keys(vslib.VmInventovy_List));
-        DynamicProperty[] web01 = (DynamicProperty[])vslib.VmInventovy_List["vm-30"];
+        Assert.Equal(new[] { "vm-30", "vm-31", "vm-32" }, keys(vslib.VmInventory_List));
+        DynamicProperty[] web01 = (DynamicProperty[])vslib.VmInventory_List["vm-30"];
         Assert.Equal("web01", web01.Single(p => p.name == "name").val);
         Assert.IsType<VirtualHardware>(web01.Single(p => p.name == "config.hardware").val);
         // The nested pool comes from the call for its parent's child.
