@@ -82,8 +82,7 @@ namespace SDDCHub  {
             myChannelFactory.Credentials.ServiceCertificate.Authentication.CertificateValidationMode = X509CertificateValidationMode.ChainTrust;
             // CreateChannel makes no network call. The first contact with the server is
             // RetrieveServiceContent in validate_platform.
-            VimPortType client = myChannelFactory.CreateChannel(); // Here we create the channel
-            return client;
+            return myChannelFactory.CreateChannel();
         }
 
         public static Binding GetCustomBinding() {
@@ -104,7 +103,7 @@ namespace SDDCHub  {
             {
                 RequireClientCertificate = false,
                 AllowCookies = true,
-                MaxReceivedMessageSize = 2147483647
+                MaxReceivedMessageSize = int.MaxValue
             };
             // WCF expects the transport element last, after security and encoding. Reordering
             // these three Adds stops the channel from being built.

@@ -149,58 +149,58 @@ namespace SDDCHub
             // Optional sections get a sheet only when they hold rows; the rest always get a sheet,
             // with headers even if there is no data.
             if (clusters_data.Count > 0)
-            {IXLWorksheet worksheet_cluters = build_excel_tab("Clusters", clusters_headers, clusters_data, workbook);}
+            {build_excel_tab("Clusters", clusters_headers, clusters_data, workbook);}
 
 
             prepare_resource_pools();
-            IXLWorksheet worksheet_resource_pools = build_excel_tab("Resource pools", resourcepools_headers, resourcepools_data, workbook);
+            build_excel_tab("Resource pools", resourcepools_headers, resourcepools_data, workbook);
 
             prepare_vms();
-            IXLWorksheet worksheet_tab_vm = build_excel_tab("Virtual machines", vms_headers, vms_data, workbook);
-            IXLWorksheet worksheet_tab_vm_capabilities = build_excel_tab("VMs capabilities", vms_capabilities_headers, vms_capabilities_data, workbook);
-            IXLWorksheet worksheet_tab_vm_config = build_excel_tab("VMs config", vms_config_headers, vms_config_data, workbook);
-            IXLWorksheet worksheet_tab_vm_partition = build_excel_tab("VMs partitions", vms_partitions_headers, vms_partitions_data, workbook);
-            IXLWorksheet worksheet_tab_vm_layout = build_excel_tab("VMs layout", vms_layout_headers, vms_layout_data, workbook);
-            IXLWorksheet worksheet_tab_vm_devices = build_excel_tab("VMs devices", vms_device_headers, vms_device_data, workbook);
-            IXLWorksheet worksheet_tab_vm_network = build_excel_tab("VMs network devices", vms_network_headers, vms_network_data, workbook);
-            IXLWorksheet worksheet_tab_vm_feature_req = build_excel_tab("VMs feature requirements", vms_feature_req_headers, vms_feature_req_data, workbook);
+            build_excel_tab("Virtual machines", vms_headers, vms_data, workbook);
+            build_excel_tab("VMs capabilities", vms_capabilities_headers, vms_capabilities_data, workbook);
+            build_excel_tab("VMs config", vms_config_headers, vms_config_data, workbook);
+            build_excel_tab("VMs partitions", vms_partitions_headers, vms_partitions_data, workbook);
+            build_excel_tab("VMs layout", vms_layout_headers, vms_layout_data, workbook);
+            build_excel_tab("VMs devices", vms_device_headers, vms_device_data, workbook);
+            build_excel_tab("VMs network devices", vms_network_headers, vms_network_data, workbook);
+            build_excel_tab("VMs feature requirements", vms_feature_req_headers, vms_feature_req_data, workbook);
 
             prepare_hosts();
-            IXLWorksheet worksheet_hosts = build_excel_tab("Hosts", hosts_headers, hosts_data, workbook);
-            IXLWorksheet worksheet_hosts_firewall = build_excel_tab("Hosts Firewall", hosts_firewall_headers, hosts_firewall_data, workbook);
-            IXLWorksheet worksheet_hosts_services = build_excel_tab("Hosts Services", hosts_services_headers, hosts_services_data, workbook);
-            IXLWorksheet worksheet_hosts_pnic = build_excel_tab("pNICs", hosts_pnic_headers, hosts_pnic_data, workbook);
-            IXLWorksheet worksheet_hosts_vnic = build_excel_tab("vNICs", hosts_vnic_headers, hosts_vnic_data, workbook);
+            build_excel_tab("Hosts", hosts_headers, hosts_data, workbook);
+            build_excel_tab("Hosts Firewall", hosts_firewall_headers, hosts_firewall_data, workbook);
+            build_excel_tab("Hosts Services", hosts_services_headers, hosts_services_data, workbook);
+            build_excel_tab("pNICs", hosts_pnic_headers, hosts_pnic_data, workbook);
+            build_excel_tab("vNICs", hosts_vnic_headers, hosts_vnic_data, workbook);
             if (hosts_vswitch_data.Count() > 0)
-            {IXLWorksheet worksheet_hosts_vswitch = build_excel_tab("Standard switches", hosts_vswitch_headers, hosts_vswitch_data, workbook);}
+            {build_excel_tab("Standard switches", hosts_vswitch_headers, hosts_vswitch_data, workbook);}
 
             prepare_networks_dvs();
             // The capability and host-membership sheets are tied to the DVS list, so they are
             // skipped together with it even if their own data is not empty.
             if (networks_dvs_data.Count() > 0)
             {
-                IXLWorksheet worksheet_networks_dvs = build_excel_tab("DVS", networks_dvs_headers, networks_dvs_data, workbook);
-                IXLWorksheet worksheet_networks_dvs_cap = build_excel_tab("DVS Capabilities", networks_dvs_cap_headers, networks_dvs_cap_data, workbook);
-                IXLWorksheet worksheet_networks_dvs_hosts = build_excel_tab("DVS <> hosts", networks_dvs_hosts_headers, networks_dvs_hosts_data, workbook);
+                build_excel_tab("DVS", networks_dvs_headers, networks_dvs_data, workbook);
+                build_excel_tab("DVS Capabilities", networks_dvs_cap_headers, networks_dvs_cap_data, workbook);
+                build_excel_tab("DVS <> hosts", networks_dvs_hosts_headers, networks_dvs_hosts_data, workbook);
             }
             prepare_networks_pg();
             if (networks_pg_data.Count() > 0)
-            {IXLWorksheet worksheet_networks_pg = build_excel_tab("dPG", networks_pg_headers, networks_pg_data, workbook);}
+            {build_excel_tab("dPG", networks_pg_headers, networks_pg_data, workbook);}
             // Port groups and HBA data are read here after prepare_networks_pg, but they are
             // collections named for hosts and presumably filled by prepare_hosts, which has
             // already run above.
             if (hosts_portgroup_data.Count() > 0)
-            {IXLWorksheet worksheet_hosts_portgroup = build_excel_tab("Portgroups", hosts_portgroup_headers, hosts_portgroup_data, workbook);}
+            {build_excel_tab("Portgroups", hosts_portgroup_headers, hosts_portgroup_data, workbook);}
             if (hosts_hba_data.Count() > 0)
-            {IXLWorksheet worksheet_hosts_hba= build_excel_tab("HBA", hosts_hba_headers, hosts_hba_data, workbook);}
-            IXLWorksheet worksheet_hosts_config = build_excel_tab("Hosts Config", hosts_config_headers, hosts_config_data, workbook);
-            IXLWorksheet worksheet_hosts_pci_devices = build_excel_tab("Hosts PCI devices", hosts_pcie_headers, hosts_pcie_data, workbook);
-            IXLWorksheet worksheet_hosts_pt = build_excel_tab("Hosts Passthrough", hosts_passthrough_headers, hosts_passthrough_data, workbook);
-            IXLWorksheet worksheet_hosts_iofilter = build_excel_tab("Hosts IO Filter", hosts_iofilter_headers, hosts_iofilter_data, workbook);
+            {build_excel_tab("HBA", hosts_hba_headers, hosts_hba_data, workbook);}
+            build_excel_tab("Hosts Config", hosts_config_headers, hosts_config_data, workbook);
+            build_excel_tab("Hosts PCI devices", hosts_pcie_headers, hosts_pcie_data, workbook);
+            build_excel_tab("Hosts Passthrough", hosts_passthrough_headers, hosts_passthrough_data, workbook);
+            build_excel_tab("Hosts IO Filter", hosts_iofilter_headers, hosts_iofilter_data, workbook);
 
             prepare_datastore();
-            IXLWorksheet worksheet_datastore = build_excel_tab("Datastore", datastore_headers, datastore_data, workbook);
-            IXLWorksheet worksheet_datastore_hosts = build_excel_tab("Datastore <> Hosts", datastore_hosts_headers, datastore_hosts_data, workbook);
+            build_excel_tab("Datastore", datastore_headers, datastore_data, workbook);
+            build_excel_tab("Datastore <> Hosts", datastore_hosts_headers, datastore_hosts_data, workbook);
 
             // Licences are laid out by hand instead of with build_excel_tab, because each licence
             // is a dictionary whose keys may differ; process_headers supplies the column set.
@@ -253,32 +253,32 @@ namespace SDDCHub
 
             prepare_vpx_settings();
             if (vpx_settings_data.Count() > 0)
-            {IXLWorksheet worksheet_general_settings = build_excel_tab("Settings", vpx_settings_data_headers, vpx_settings_data, workbook);}
+            {build_excel_tab("Settings", vpx_settings_data_headers, vpx_settings_data, workbook);}
 
             prepare_sessions();
-            IXLWorksheet worksheet_sessions = build_excel_tab("Sessions", sessions_headers, sessions_data, workbook);
+            build_excel_tab("Sessions", sessions_headers, sessions_data, workbook);
 
             prepare_events();
-            IXLWorksheet worksheet_events = build_excel_tab("Events", events_headers, events_data, workbook);
+            build_excel_tab("Events", events_headers, events_data, workbook);
 
             prepare_alarms();
             if (alarms_data.Count() > 0)
-            {IXLWorksheet worksheet_hosts_alarms = build_excel_tab("Alarms", alarms_headers, alarms_data, workbook);}
+            {build_excel_tab("Alarms", alarms_headers, alarms_data, workbook);}
 
             prepare_extensions();
             if (extensions_data.Count > 0)
             {
-                IXLWorksheet worksheet_extensions = build_excel_tab("Extensions", extensions_headers, extensions_data, workbook);
-                IXLWorksheet worksheet_extensions_events = build_excel_tab("Extensions events", extensions_events_headers, extensions_events_data, workbook);
+                build_excel_tab("Extensions", extensions_headers, extensions_data, workbook);
+                build_excel_tab("Extensions events", extensions_events_headers, extensions_events_data, workbook);
             }
 
             prepare_roles();
             if (roles_data.Count > 0)
-            {IXLWorksheet worksheet_roles = build_excel_tab("Roles", roles_headers, roles_data, workbook);}
+            {build_excel_tab("Roles", roles_headers, roles_data, workbook);}
 
             prepare_permissions();
             if (permissions_data.Count > 0)
-            {IXLWorksheet worksheet_permissions = build_excel_tab("Permissions", permissions_headers, permissions_data, workbook);}
+            {build_excel_tab("Permissions", permissions_headers, permissions_data, workbook);}
         } 
 
         /// <summary>
@@ -295,8 +295,7 @@ namespace SDDCHub
                 SaveFile.FileName = filename + ".xlsx";
                 if (SaveFile.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    string dstfilename = SaveFile.FileName;
-                    workbook.SaveAs(dstfilename);
+                    workbook.SaveAs(SaveFile.FileName);
                     System.Windows.MessageBox.Show("Data export completed successfully", "SDDCHub");
                 }
             } 

@@ -26,8 +26,7 @@ namespace SDDCHub
                 if (item.Value != null)
                 {
                     Dictionary<object, object> datarow = new Dictionary<object, object>();
-                    System.Collections.IEnumerable myExpViewModelProperties = item.Value.GetType().GetProperties();
-                    foreach (dynamic attrProperties in myExpViewModelProperties)
+                    foreach (dynamic attrProperties in item.Value.GetType().GetProperties())
                     {
                         // The nested info object is flattened into the label and summary columns
                         // seeded above. When info is null, the row has neither key.
