@@ -25,7 +25,7 @@ namespace SDDCHub
             datastore_hosts_headers.Add("Mount access mode");
             datastore_hosts_headers.Add("Mounted");
             datastore_hosts_headers.Add("Accessible");
-            Dictionary<object, object> temp_d = new Dictionary<object, object>();
+            Dictionary<object, object> datastore_names = new Dictionary<object, object>();
             // This first pass builds a lookup from datastore id to name. Host rows need the name,
             // and the "host" property can come before "name" within a datastore, so the lookup
             // must be complete before the second pass starts. A datastore with two "name" entries
@@ -38,7 +38,7 @@ namespace SDDCHub
                     // case-sensitive.
                     if(t1.name == "name")
                     {
-                        temp_d.Add(entry_b.Key, t1.val);
+                        datastore_names.Add(entry_b.Key, t1.val);
                     }
                 }
             }
@@ -201,7 +201,7 @@ namespace SDDCHub
                             Dictionary<object, object> new_entry = new Dictionary<object, object>();
                             // Every datastore with hosts must have a "name" property, or this
                             // lookup throws KeyNotFoundException.
-                            new_entry.Add("Datastore", temp_d[entry_b.Key]);
+                            new_entry.Add("Datastore", datastore_names[entry_b.Key]);
                             new_entry.Add("Datastore ID", entry_b.Key);
                             new_entry.Add("Host Name", entry_c.key.Value);
                             new_entry.Add("Host ID", entry_c.key.Value);

@@ -36,14 +36,14 @@ namespace SDDCHub
                 if (extension.Value != null)
                 {
                     Dictionary<object, object> item = new Dictionary<object, object>();
-                    foreach (var key in extension.Value.GetType().GetProperties())
+                    foreach (var property in extension.Value.GetType().GetProperties())
                     {
-                        if (key.Name == "eventList")
+                        if (property.Name == "eventList")
                         {
-                            var item2 = key.GetValue(extension.Value, null);
-                            if (item2 != null)
+                            var event_list = property.GetValue(extension.Value, null);
+                            if (event_list != null)
                             {
-                                foreach (var event_item in item2)
+                                foreach (var event_item in event_list)
                                 {
                                     Dictionary<object, object> event_item_temp = new Dictionary<object, object>();
                                     event_item_temp.Add("Event ID", event_item.eventID);
@@ -60,13 +60,13 @@ namespace SDDCHub
                         {
                             // Fault and task lists are left out of the extension table, and only
                             // events get their own table.
-                            if (key.Name == "faultList" || key.Name == "taskList") continue;
+                            if (property.Name == "faultList" || property.Name == "taskList") continue;
                             // The four fixed headers are seeded first, so they stay the leading
                             // columns. Any other property name is appended once, in first-seen
                             // order, so extensions with different property sets share one header
                             // list.
-                            if(!extensions_headers.Contains(key.Name)) extensions_headers.Add(key.Name);
-                            item.Add(key.Name, key.GetValue(extension.Value, null));
+                            if(!extensions_headers.Contains(property.Name)) extensions_headers.Add(property.Name);
+                            item.Add(property.Name, property.GetValue(extension.Value, null));
                         }
                     }
                     extensions_data.Add(pos, item);

@@ -19,11 +19,11 @@ namespace SDDCHub
             // "owner" is stored in each row but never added as a header, so a view that lists
             // columns from the headers will not show it.
             resourcepools_headers.Add("name"); resourcepools_headers.Add("id"); resourcepools_headers.Add("parent"); resourcepools_headers.Add("# of VMs"); int e = 0;
-            foreach (var Var in SDDCHub.vslib.ResourcePools_List) 
+            foreach (var pool in SDDCHub.vslib.ResourcePools_List) 
             {
                 var element = new Dictionary<object, object>();
-                element.Add("id", Var.Key);
-                foreach (var val in (dynamic)Var.Value) 
+                element.Add("id", pool.Key);
+                foreach (var val in (dynamic)pool.Value) 
                 {
                     if (val.name == "name") element.Add("name", val.val);
                     if (val.name == "owner") element.Add("owner", val.val);
