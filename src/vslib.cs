@@ -893,11 +893,9 @@ namespace SDDCHub  {
                         }
                     }
                     if ( dynamicProperty.name == "supportedOption") {
-                        int count = 0;
                         OptionDef[] val = (OptionDef[])dynamicProperty.val;
                         foreach (OptionDef v in val) {
                             VPXSettings_SupportedOption.Add(v.key, v);
-                            count++;
                         }
                     }
                 }
