@@ -17,12 +17,12 @@ namespace SDDCHub
 				permissions_headers.Add("principal");
 				permissions_headers.Add("Entity");
 
-				int role_count = 0;
+				int permission_count = 0;
 				
 				foreach (KeyValuePair<object, dynamic> r in vslib.Roles_Permissions)
 				{
-					Dictionary<object, object> role = new Dictionary<object, object>();
-					role.Add("Entity", r.Value[0]);
+					Dictionary<object, object> permission = new Dictionary<object, object>();
+					permission.Add("Entity", r.Value[0]);
 					if (r.Value[1] != null)
 					{
 						foreach (var entry in r.Value[1].GetType().GetProperties())
@@ -33,12 +33,12 @@ namespace SDDCHub
 							}
 							// A property named "Entity" on the detail object would collide with
 							// the key added above and make Add throw.
-							role.Add(entry.Name, entry.GetValue(r.Value[1], null));
+							permission.Add(entry.Name, entry.GetValue(r.Value[1], null));
 						}
 					}
 					// Rows are keyed 0, 1, 2… in enumeration order.
-					permissions_data.Add(role_count, role);
-					role_count++;
+					permissions_data.Add(permission_count, permission);
+					permission_count++;
 				}
 			}
 		}

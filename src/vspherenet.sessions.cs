@@ -23,7 +23,7 @@ namespace SDDCHub
             int no = 0;
             foreach (var session in vslib.UserSessions_List)
             {
-                var session_session = new Dictionary<object, object>();
+                var row = new Dictionary<object, object>();
 
                 if (session.Value != null)
                 {
@@ -36,11 +36,11 @@ namespace SDDCHub
                             sessions_headers.Add(col.Name);
                         }
 
-                        session_session.Add(col.Name, col.GetValue(session.Value, null));
+                        row.Add(col.Name, col.GetValue(session.Value, null));
                     }
                     // Rows are keyed by a counter that advances only for non-null sessions, so row
                     // numbers stay contiguous from 0 even when null entries are skipped.
-                    sessions_data.Add(no, session_session);
+                    sessions_data.Add(no, row);
                     no++;
                 }
             }
